@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class EmissiveAnim : MonoBehaviour
+{
+    public float floor = 0.3f;
+    public float ceiling = 0.8f;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        Renderer renderer = GetComponent<Renderer>();
+        Material material = renderer.material;
+
+        // Emission ping-pongs between 0 and ceiling minus floor, e.g. 0 to 0.5 with the defaults;
+        // floor is not added back.
+        float emission = Mathf.PingPong(Time.time, ceiling - floor);
+
+        Color baseColor = Color.white;
+
+        // Converted to gamma space before scaling white, so the emission colour matches the linear
+        // ramp.
+        Color finalColor = baseColor * Mathf.LinearToGammaSpace(emission);
+
+
+        material.SetColor("_EmissionColor", finalColor);
+    }
+}
