@@ -1,0 +1,10 @@
+using System;
+
+namespace UnityEngine.UI
+{
+    [Serializable]
+    public class UISpellInfo
+    {
+        public int ID;
+    }
+}
