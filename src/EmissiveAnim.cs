@@ -17,9 +17,7 @@ public class EmissiveAnim : MonoBehaviour
         Renderer renderer = GetComponent<Renderer>();
         Material material = renderer.material;
 
-        // Emission ping-pongs between 0 and ceiling minus floor, e.g. 0 to 0.5 with the defaults;
-        // floor is not added back.
-        float emission = Mathf.PingPong(Time.time, ceiling - floor);
+        float emission = floor + Mathf.PingPong(Time.time, ceiling - floor);
 
         Color baseColor = Color.white;
 
