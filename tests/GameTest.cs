@@ -22,6 +22,7 @@ public abstract class GameTest : IDisposable
 
     public void Dispose()
     {
+        Directory.Delete(Application.persistentDataPath, true);
         Assert.Equal(0, Engine.Errors);
     }
 
