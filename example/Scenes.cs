@@ -43,7 +43,7 @@ public static partial class Host
         Btn("Achievements", windows.homePage, home.OnClickAchievementsButton);
         Btn("Quit", windows.homePage, home.OnClickQuitButton);
 
-        GameObject selection = windows.levelSelectionWindow = Window("LevelSelectionWindow", canvas);
+        GameObject selection = windows.levelSelectionWindow = Inactive("LevelSelectionWindow", canvas);
         Btn("CloseLevelSelection", selection, levels.OnClickCloseLevelSelectionButton);
         for (int level = 1; level <= 35; level++)
         {
@@ -54,7 +54,7 @@ public static partial class Host
             Make("Connector", done, typeof(Image));
             Make("Blink", done);
         }
-        levels.fadeOutImage = Window("FadeOutImage", selection);
+        levels.fadeOutImage = Inactive("FadeOutImage", selection);
         levels.fullMap = Add<RectTransform>("FullMap", selection);
         levels.txtTotalStars1 = Add<Text>("TotalStars1", selection);
         levels.txtTotalStars2 = Add<Text>("TotalStars2", selection);
@@ -72,7 +72,7 @@ public static partial class Host
         grid.textTotalStars = Add<Text>("AreaStars", grid.gameObject);
         grid.textReqStars = Add<Text>("AreaReqStars", grid.gameObject);
 
-        GameObject settingsWindow = windows.settingsWindow = Window("SettingsWindow", canvas, typeof(Animator), typeof(ToggleGroup), typeof(ToggleGroup));
+        GameObject settingsWindow = windows.settingsWindow = Inactive("SettingsWindow", canvas, typeof(Animator), typeof(ToggleGroup), typeof(ToggleGroup));
         settings.animatorSettings = settingsWindow.GetComponent<Animator>();
         settings.masterMixer = mixer;
         ToggleGroup[] groups = settingsWindow.GetComponents<ToggleGroup>();
@@ -85,15 +85,15 @@ public static partial class Host
         Btn("CloseSettings", settingsWindow, settings.OnClickCloseSettingsButton);
 
         ResetData resetData = canvas.GetComponent<ResetData>();
-        windows.resetDataWindow = Window("ResetDataWindow", canvas);
+        windows.resetDataWindow = Inactive("ResetDataWindow", canvas);
         Btn("ResetYes", windows.resetDataWindow, resetData.OnClickYesButton);
         Btn("ResetNo", windows.resetDataWindow, resetData.OnClickNoButton);
-        windows.creditsWindow = Window("CreditsWindow", canvas);
+        windows.creditsWindow = Inactive("CreditsWindow", canvas);
         Btn("CloseCredits", windows.creditsWindow, settings.OnClickCloseCreditsButton);
-        windows.achievementsWindow = Window("AchievementsWindow", canvas);
+        windows.achievementsWindow = Inactive("AchievementsWindow", canvas);
         Btn("CloseAchievements", windows.achievementsWindow, canvas.GetComponent<AchievementsOptions>().OnClickCloseAchievementsButton);
         QuitGame quit = canvas.GetComponent<QuitGame>();
-        windows.quitWindow = Window("QuitWindow", canvas);
+        windows.quitWindow = Inactive("QuitWindow", canvas);
         Btn("QuitYes", windows.quitWindow, quit.OnClickQuitButton);
         Btn("QuitNo", windows.quitWindow, quit.OnClickCancelButton);
     }
@@ -118,8 +118,8 @@ public static partial class Host
         motor.rendererCloth = motor.meshCloth.GetComponent<Renderer>();
         motor.redTrail = Add<TrailRenderer>("RedTrail", player);
         motor.yellowTrail = Add<TrailRenderer>("YellowTrail", player);
-        motor.airJumpParticles = Window("AirJumpParticles", null);
-        motor.deathParticles = Window("DeathParticles", null);
+        motor.airJumpParticles = Inactive("AirJumpParticles", null);
+        motor.deathParticles = Inactive("DeathParticles", null);
 
         GameObject camera = Make("Main Camera", null, typeof(Camera), typeof(CameraMotor));
         camera.tag = "MainCamera";
@@ -137,14 +137,14 @@ public static partial class Host
         Add<Text>("CrystalCounterText", hud);
         Add<Text>("MedallionCounterText", hud);
         Make("FrameRate", hud, typeof(Text), typeof(FrameRateCounter));
-        player.GetComponent<GameContolInstructions>().instructions = new List<GameObject> { Window("Hint1", hud), Window("Hint2", hud), Window("Hint3", hud) };
-        pause.pauseWindow = hud.GetComponent<ShowWindows>().pauseWindow = Window("PauseWindow", hud);
+        player.GetComponent<GameContolInstructions>().instructions = new List<GameObject> { Inactive("Hint1", hud), Inactive("Hint2", hud), Inactive("Hint3", hud) };
+        pause.pauseWindow = hud.GetComponent<ShowWindows>().pauseWindow = Inactive("PauseWindow", hud);
         Btn("Resume", pause.pauseWindow, pause.OnClickResumeButton);
         Btn("Restart", pause.pauseWindow, pause.OnClickRestartButton);
         Btn("Exit", pause.pauseWindow, pause.OnClickExitButton);
 
-        GameObject inGameBackground = Window("InGameBackground", hud, typeof(Animator));
-        GameObject levelComplete = motor.levelCompleteWindow = Window("LevelComplete", hud, typeof(LevelFinishOptions), typeof(AudioSource), typeof(Animator));
+        GameObject inGameBackground = Inactive("InGameBackground", hud, typeof(Animator));
+        GameObject levelComplete = motor.levelCompleteWindow = Inactive("LevelComplete", hud, typeof(LevelFinishOptions), typeof(AudioSource), typeof(Animator));
         LevelFinishOptions finish = motor.levelFinishOptions = levelComplete.GetComponent<LevelFinishOptions>();
         finish.stars = new List<Image> { Add<Image>("Star1", levelComplete), Add<Image>("Star2", levelComplete), Add<Image>("Star3", levelComplete) };
         finish.stars.ForEach(star => star.gameObject.SetActive(false));
@@ -215,7 +215,7 @@ public static partial class Host
         return Make(name, parent, typeof(T)).GetComponent<T>();
     }
 
-    static GameObject Window(string name, GameObject parent, params Type[] components)
+    static GameObject Inactive(string name, GameObject parent, params Type[] components)
     {
         GameObject window = Make(name, parent, components);
         window.SetActive(false);
