@@ -156,7 +156,7 @@ public static partial class Host
         finish.animatorMedallionText = finish.collectedMedallionText.gameObject.AddComponent<Animator>();
         Btn("OK", levelComplete, finish.OnClickOKButton);
         Btn("Retry", levelComplete, finish.OnClickRetryButton);
-        finish.victorySoundSource = Sound("VictorySound", levelComplete);
+        finish.victorySoundSource = Sound(Add<AudioSource>("VictorySound", levelComplete), "VictorySound");
         finish.stampStar1Sound = new AudioClip("StampStar1");
         finish.stampStar2Sound = new AudioClip("StampStar2");
         finish.stampStar3Sound = new AudioClip("StampStar3");
@@ -178,11 +178,11 @@ public static partial class Host
         {
             GameObject slot = Make("Slot" + i.ToString("D2"), crystals);
             slot.transform.localPosition = new Vector3(5f * i, 2f, 0f);
-            Trigger("Crystal" + i.ToString("D2"), "CollectibleStd", slot, typeof(Animator), typeof(AudioSource), typeof(CrystalAnim));
+            Sound(Trigger("Crystal" + i.ToString("D2"), "CollectibleStd", slot, typeof(Animator), typeof(AudioSource), typeof(CrystalAnim)).GetComponent<AudioSource>(), "CrystalChime");
         }
         for (int i = 1; i <= 3 && n != 1; i++)
         {
-            Trigger("Medallion" + i, "CollectibleMed", null, typeof(Animator), typeof(AudioSource), typeof(MedallionAnim));
+            Sound(Trigger("Medallion" + i, "CollectibleMed", null, typeof(Animator), typeof(AudioSource), typeof(MedallionAnim)).GetComponent<AudioSource>(), "MedallionSound");
         }
         foreach (GameObject pickup in new[] { Trigger("SpeedPickup", "Speed Pickup", null), Trigger("SloMoPickup", "SloMo Pickup", null), Trigger("StarPickup", "Star Pickup", null) })
         {
@@ -248,23 +248,16 @@ public static partial class Host
     {
         GameObject trigger = Make(name, parent, components.Prepend(typeof(Collider)).ToArray());
         trigger.tag = tag;
-        AudioSource source = trigger.GetComponent<AudioSource>();
-        if (source != null)
-        {
-            source.playOnAwake = false;
-            source.clip = new AudioClip(tag == "CollectibleStd" ? "CrystalChime" : "MedallionSound");
-        }
         return trigger;
     }
 
     /// <summary>
     /// A source that its script plays itself.
     /// </summary>
-    static AudioSource Sound(string name, GameObject parent)
+    static AudioSource Sound(AudioSource source, string clip)
     {
-        AudioSource source = Add<AudioSource>(name, parent);
         source.playOnAwake = false;
-        source.clip = new AudioClip(name);
+        source.clip = new AudioClip(clip);
         return source;
     }
 }
