@@ -85,9 +85,10 @@ public class DontDestroy : MonoBehaviour
 
             if (scene.buildIndex == 0)
             {
-                // Menu track rises at 0.5 per second over one second, reaching about 0.5; level
-                // music at 0.25 per second reaches about 0.25.
+                // Menu track rises at 0.5 per second over one second, reaching about 0.5, and the
+                // UI soundtrack at 1 per second; level music at 0.25 per second reaches about 0.25.
                 sourceTrack.volume += 0.5f * Time.deltaTime;
+                sourceAmbience.volume += Time.deltaTime;
             }
             else
             {
@@ -107,6 +108,7 @@ public class DontDestroy : MonoBehaviour
         if (scene.buildIndex == 0)
         {
             sourceTrack.volume = 0.5f;
+            sourceAmbience.volume = 1f;
         }
         else
         {

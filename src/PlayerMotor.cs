@@ -302,7 +302,7 @@ public class PlayerMotor : MonoBehaviour
 
                     if(cameraMotor.startOffset != cameraMotor.originalOffset)
                     {
-                        cameraMotor.startOffset += cameraMotor.speedOffset;
+                        cameraMotor.startOffset = cameraMotor.originalOffset;
                     }                   
                 }
             }
@@ -423,7 +423,7 @@ public class PlayerMotor : MonoBehaviour
     #region OnControllerColliderHit
     /// <summary>
     /// Touching a platform of the opposite colour kills the player. A matching platform ends
-    /// invincibility once its timer has run out, restoring the plain material.
+    /// invincibility once its timer has run out, restoring the plain material and its trail.
     /// </summary>
     void OnControllerColliderHit(ControllerColliderHit hit)
     {
@@ -438,6 +438,8 @@ public class PlayerMotor : MonoBehaviour
                 if(Time.time > invincibilityTime)
                 {
                     rendererCloth.material = charRedMat;
+                    redTrail.sortingOrder = 2;
+                    yellowTrail.sortingOrder = 1;
                     invincibilityTime = 0.0f;
                     isInvincible = false;
                 }
@@ -456,6 +458,8 @@ public class PlayerMotor : MonoBehaviour
                 if (Time.time > invincibilityTime)
                 {
                     rendererCloth.material = charYellowMat;
+                    redTrail.sortingOrder = 1;
+                    yellowTrail.sortingOrder = 2;
                     invincibilityTime = 0.0f;
                     isInvincible = false;
                 }

@@ -165,6 +165,6 @@ public class ProgressTests : GameTest
 
         SceneManager.LoadScene("_Start_Screen");
         Run("wait 1.5");
-        Assert.Equal(("UiSoundTrack", true, 0.5f), (music.clip.name, track.isPlaying, track.volume));
+        Assert.Equal(("UiSoundTrack", true, 0.5f, 1f), (music.clip.name, track.isPlaying, track.volume, music.volume));
     }
 }

@@ -109,11 +109,17 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f;
+        float level = 1f;
         public float pitch = 1f;
         public bool playOnAwake = true;
 
         public bool isPlaying { get; private set; }
+
+        public float volume
+        {
+            get { return level; }
+            set { level = Math.Clamp(value, 0f, 1f); }
+        }
 
         internal override void Wake()
         {
