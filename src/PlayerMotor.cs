@@ -205,7 +205,7 @@ public class PlayerMotor : MonoBehaviour
             canJump = false;
         } 
         #endregion
-        #region if (!isFinishBlockPlayed)
+        #region if (!isFinished && !isOnFinishPlatform)
         if (!isFinished && !isOnFinishPlatform)
         {
             if (controller.isGrounded)
@@ -309,7 +309,7 @@ public class PlayerMotor : MonoBehaviour
         }
         #endregion
 
-        #region if (!isFinishBlockPlayed)
+        #region if (!isFinished && !isOnFinishPlatform)
         if (!isFinished && !isOnFinishPlatform)
         { 
             // Switching colour requires releasing the touch between presses, so holding the touch

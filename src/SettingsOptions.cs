@@ -96,7 +96,7 @@ public class SettingsOptions : MonoBehaviour
     }
     #endregion
 
-    #region CreditsButton()
+    #region OnClickCloseCreditsButton()
     public void OnClickCloseCreditsButton()
     {
         showWindows.HideCreditsWindow();
